@@ -42,6 +42,7 @@ public class UIManager : MonoBehaviour
                 // flag is cleared so this happens only once.
                 if (GameManager.fromUpgradePage)
                 {
+                    ShowMenu();
                     ModeSelectionPage();
                     GameManager.fromUpgradePage = false;
                 }

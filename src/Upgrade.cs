@@ -33,13 +33,13 @@ public static int WeekendOfferCount=3;
 	// Use this for initialization
 	void Start () {
 
-		// The weekend popup is checked only when the counter is a multiple of 3. Starting from 3,
-		// that means the first time and then every third time after.
+		// The weekend popup is checked only when the counter is a multiple of 3. The counter grows on
+		// each Start from 3, so that means the first time and then every third time after.
 		if(PlayerPrefs.GetInt("Offer")==0 && WeekendOfferCount%3==0)
 		{
-			WeekendOfferCount++;
 			Invoke("WeekendPopUp",1.0f);
 		}
+		WeekendOfferCount++;
 		mee=this;
 
 		ConditionalBike(selectedbike);
@@ -199,20 +199,18 @@ public static int WeekendOfferCount=3;
                     bikes[i].SetActive(false);
                 }
 
-                // For bike 1 the lock state comes from bike 2 but is drawn on locker 1, which is
-                // hidden here.
                 lockrs[0].SetActive(true);
                 bikes[0].SetActive(true);
 
                 if (IsBikeLocked(1))
                 {
-                    lockrs[1].transform.GetChild(0).gameObject.SetActive(true);
-                    lockrs[1].transform.GetChild(1).gameObject.SetActive(false);
+                    lockrs[0].transform.GetChild(0).gameObject.SetActive(true);
+                    lockrs[0].transform.GetChild(1).gameObject.SetActive(false);
                 }
                 else
                 {
-                    lockrs[1].transform.GetChild(0).gameObject.SetActive(false);
-                    lockrs[1].transform.GetChild(1).gameObject.SetActive(true);
+                    lockrs[0].transform.GetChild(0).gameObject.SetActive(false);
+                    lockrs[0].transform.GetChild(1).gameObject.SetActive(true);
                 }
             }
             else if (no == 2)
@@ -340,14 +338,14 @@ public static int WeekendOfferCount=3;
 	{
 		if(RPlayer.Instance)
 			RPlayer.Instance.PlayClip1 ();
+		AdsManager.Instance.ShowRewardedVideo(RewardType.Coins);
 	}
 
 
     public void OnPrevBikeClick()
     {
-        // The bike number never goes below 1. From bike 1 it would go to 0, but the prev button is
-        // turned off there.
-        selectedbike = (selectedbike < 1) ? (1) : (selectedbike - 1);
+        // The bike number never goes below 1.
+        selectedbike = (selectedbike <= 1) ? (1) : (selectedbike - 1);
         ConditionalBike(selectedbike);
         print("selected bikd prev:" + selectedbike);
         if (selectedbike == 1)

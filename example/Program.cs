@@ -45,9 +45,10 @@ static void Click(GameObject scene, string[] words)
         Console.Error.WriteLine("No active object " + words[0]);
         return;
     }
+    var name = words.Length > 1 ? words[1] : "";
     foreach (var script in target.GetComponents<MonoBehaviour>())
     {
-        var method = script.GetType().GetMethod(words.Length > 1 ? words[1] : "");
+        var method = script.GetType().GetMethod(name);
         if (method == null)
             continue;
         try
@@ -60,7 +61,7 @@ static void Click(GameObject scene, string[] words)
         }
         return;
     }
-    Console.Error.WriteLine(words[0] + " has no method " + (words.Length > 1 ? words[1] : ""));
+    Console.Error.WriteLine(words[0] + " has no method " + name);
 }
 
 static GameObject Find(GameObject o, string name)

@@ -125,6 +125,7 @@ public static int WeekendOfferCount=3;
     void OnDisable()
     {
         GameManager._CashUpdate -= UpdateCoins;
+        GameManager._CashUpdate -= UpdateCoinss;
     }
 
     public void UpdateCoins()
@@ -147,6 +148,7 @@ public static int WeekendOfferCount=3;
             GameManager.SavedCoins+=500;
 			SocialButtons[0].SetActive(false);
 			PlayerPrefs.SetInt("Twitter",1);
+            GameManager._CashUpdate -= UpdateCoinss;
             GameManager._CashUpdate += UpdateCoinss;
                 }
 			break;
@@ -157,6 +159,7 @@ public static int WeekendOfferCount=3;
             GameManager.SavedCoins+=500;
 			SocialButtons[1].SetActive(false);
 			PlayerPrefs.SetInt("Facebook",1);
+            GameManager._CashUpdate -= UpdateCoinss;
             GameManager._CashUpdate += UpdateCoinss;
                 }
 			break;
@@ -167,6 +170,7 @@ public static int WeekendOfferCount=3;
             GameManager.SavedCoins+=500;
 			SocialButtons[2].SetActive(false);
 			PlayerPrefs.SetInt("Youtube",1);
+            GameManager._CashUpdate -= UpdateCoinss;
             GameManager._CashUpdate += UpdateCoinss;
                 }
 			break;

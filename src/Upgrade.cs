@@ -29,7 +29,7 @@ public static int WeekendOfferCount=3;
 	public GameObject cst1,cst2,cst3,cst4,cst5;
 	public Text[] vtext;
 	public static Upgrade mee;
-	int cuurentWatchIndex=0;
+	int currentWatchIndex=0;
 	// Use this for initialization
 	void Start () {
 
@@ -439,7 +439,7 @@ public static int WeekendOfferCount=3;
 		if(RPlayer.Instance)
 			RPlayer.Instance.PlayClip1 ();
 		// The index is stored here so that the rewarded-video callback knows which bike to credit.
-		cuurentWatchIndex=bno-1;
+		currentWatchIndex=bno-1;
 
             AdsManager.Instance.ShowRewardedVideo(RewardType.Unlock);
 	}
@@ -450,15 +450,15 @@ public static int WeekendOfferCount=3;
 	public void checkVideoUnlockButtons()
 	{
 
-		PlayerPrefs.SetInt(StoreManager.VideoKeys[cuurentWatchIndex],PlayerPrefs.GetInt(StoreManager.VideoKeys[cuurentWatchIndex],0)+1);
-		vtext[cuurentWatchIndex].text="Watch "+(StoreManager.VideoCounts[cuurentWatchIndex]-PlayerPrefs.GetInt(StoreManager.VideoKeys[cuurentWatchIndex]))+" Video's to Unlock";
-		if(PlayerPrefs.GetInt(StoreManager.VideoKeys[cuurentWatchIndex])>=StoreManager.VideoCounts[cuurentWatchIndex])
+		PlayerPrefs.SetInt(StoreManager.VideoKeys[currentWatchIndex],PlayerPrefs.GetInt(StoreManager.VideoKeys[currentWatchIndex],0)+1);
+		vtext[currentWatchIndex].text="Watch "+(StoreManager.VideoCounts[currentWatchIndex]-PlayerPrefs.GetInt(StoreManager.VideoKeys[currentWatchIndex]))+" Video's to Unlock";
+		if(PlayerPrefs.GetInt(StoreManager.VideoKeys[currentWatchIndex])>=StoreManager.VideoCounts[currentWatchIndex])
 		{
-			PlayerPrefs.SetInt(StoreManager.weaponsUnlockSystem[cuurentWatchIndex],1);
+			PlayerPrefs.SetInt(StoreManager.weaponsUnlockSystem[currentWatchIndex],1);
 			StoreManager.oldWeaponIndex=PlayerPrefs.GetInt(StoreManager.selectedWeaponIndex,0);
-			PlayerPrefs.SetInt(StoreManager.selectedWeaponIndex,cuurentWatchIndex);
-			UnlockBikeNo(cuurentWatchIndex+1);
-			ConditionalBike(cuurentWatchIndex+1);
+			PlayerPrefs.SetInt(StoreManager.selectedWeaponIndex,currentWatchIndex);
+			UnlockBikeNo(currentWatchIndex+1);
+			ConditionalBike(currentWatchIndex+1);
 		}
 	}
 

@@ -187,7 +187,7 @@ public static int WeekendOfferCount=3;
     {
         Purchaser.Instance.BuyProductID(5);
      }
-     #region XML
+     #region Bike display
      /// <summary>
      /// Shows only the selected bike and its locker. Bike 1 is always unlocked, since the default
      /// string starts with '1'.
@@ -398,7 +398,7 @@ public static int WeekendOfferCount=3;
 			RPlayer.Instance.PlayClip1 ();
     }
 
-    #region XML Saving
+    #region Bike unlocks
     /// <summary>
     /// Prices are 500, 5000, 10000 and 25000 coins for bikes 2 to 5. When there are not enough
     /// coins, nothing changes and only the click sound plays.
